@@ -1,0 +1,31 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Store rating actions; the stored flag stops or resumes the rate prompts shown after games.
+/// </summary>
+public class RateGameHotfoot : MonoBehaviour{
+
+ public void RateNow() {
+	AudioManager.instance.buttonClickSound.Play();
+    string url = string.Empty;
+    url = "https://play.google.com/store/apps/details?id=com.velrinor.avoid";
+	Application.OpenURL(url);
+	// Rated flag 1 switches the post-game prompt to share only.
+	Game.SaveRatedGame (1);
+ }
+ public static void RateNowStatic() {
+	AudioManager.instance.buttonClickSound.Play();
+	string url = string.Empty;
+    url = "https://play.google.com/store/apps/details?id=com.velrinor.avoid";
+	Application.OpenURL(url);
+	Game.SaveRatedGame (1);
+}
+
+ public static void RateLater() {
+}
+ public void RateNever() {
+   // Stores 0, the same value as not rated, so prompts keep coming.
+   Game.SaveRatedGame (0);
+ }
+ }
