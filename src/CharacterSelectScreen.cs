@@ -258,7 +258,7 @@ public class CharacterSelectScreen : MonoBehaviour
     {
         // Returns to the main menu only when opened from it; other callers handle their own
         // screens.
-        if (Game.lastScreen == GameScreens.MainMenu)
+        if (Game.lastScreen == GameScreens.Menu)
         {
             ScreenHandler.instance.EnableMainMenuScreen();
             Game.lastScreen = GameScreens.CharacterSelect;

@@ -30,7 +30,7 @@ public class GameoverScreen : MonoBehaviour
 	int cashEarned;
 	public  GameObject btnNext;
 
-	public UIScaleEffect scoreScaleAnim;
+	public UITweenScale scoreScaleAnim;
 
 	void Start ()
 	{
@@ -261,6 +261,8 @@ public class GameoverScreen : MonoBehaviour
 		ScreenHandler.instance.EnableLoadingScreen ();
 		
 		UnityEngine.SceneManagement.SceneManager.LoadScene (UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name);
+
+		Game.SetState (GameState.Restart);
 
 		if(AudioManager.instance != null)
 		{

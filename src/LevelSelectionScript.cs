@@ -85,9 +85,9 @@ public class LevelSelectionScript : MonoBehaviour
 		
 		
 		
-		// Main menu is re-enabled only when the last screen was stage select; the assignment that
-		// follows leaves that value unchanged.
-		if (Game.lastScreen == GameScreens.StageSelect) {
+		// Main menu is re-enabled only when stage select is the current screen; the assignment that
+		// follows leaves the last screen unchanged.
+		if (Game.currentScreen == GameScreens.StageSelect) {
 			
 			ScreenHandler.instance.EnableMainMenuScreen ();
 			Game.lastScreen = GameScreens.StageSelect;

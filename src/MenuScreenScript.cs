@@ -85,8 +85,7 @@ public class MenuScreenScript : MonoBehaviour
     /// </summary>
     public void BtnStageSelectScreen()
     {
-        // Only updates the current and last screen values; the screen switch itself depends on
-        // reading GameScreens.StageSelect.
+        // Shows the level select and makes GameScreens.StageSelect the current screen.
         ScreenHandler.instance.EnableLevelSelectionScreen();
         OnBackButtonPressed();
         if (ScoresDemo.singleton != null)

@@ -62,6 +62,7 @@ public class PauseScreen : MonoBehaviour
 
 		ScreenHandler.instance.EnableLoadingScreen ();
 		UnityEngine.SceneManagement.SceneManager.LoadScene (UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name);
+		Game.SetState (GameState.Restart);
 		Time.timeScale = Game.timeScaleInGame;
 	}
 

@@ -161,6 +161,25 @@ public class PlayerMoveX : MonoBehaviour
                 transform.position.x + (speed + dashOnSpeed) * Time.fixedDeltaTime,
                 transform.position.y,
                 transform.position.z);
+
+            // A shielded hit takes one shield.
+            if (destroyShield)
+            {
+                destroyShield = false;
+                shieldOn--;
+                if (AudioManager.instance != null)
+                    AudioManager.instance.shieldDroppedSound.Play();
+                if (shieldOn <= 0 && shieldRend != null)
+                    shieldRend.SetActive(false);
+            }
+
+            // The dash power ends once the player passes its target x.
+            if (dashOn && transform.position.x > dashStopCounter)
+            {
+                dashOn = false;
+                if (dashRend != null)
+                    dashRend.SetActive(false);
+            }
         }
     }
 

@@ -22,6 +22,7 @@ public class ScreenHandler : MonoBehaviour
     public ShareScreen shareGameScreen;
     public StatsScreenScripts statsScreen;
     public GameObject achievementForWindowsAndEditor;
+    public LevelSelectionScript levelSelectionScreen;
     public Text userMessageLabel;
 	#endregion
 
@@ -45,11 +46,12 @@ public class ScreenHandler : MonoBehaviour
 
 	void Start()
 	{
-		// After a reload with StageSelect as the current screen, the menu is hidden and back goes
-		// to the menu.
+		// After a reload with StageSelect as the current screen, the level select shows instead of
+		// the menu and back goes to the menu.
 		if(Game.currentScreen == GameScreens.StageSelect)
 		{
             mainMenuScreen.gameObject.SetActive(false);
+            levelSelectionScreen.gameObject.SetActive(true);
 
             Game.lastScreen = GameScreens.Menu;
 		}
@@ -156,6 +158,7 @@ public class ScreenHandler : MonoBehaviour
     internal void EnableLevelSelectionScreen()
     {
         Game.lastScreen = Game.currentScreen;
+        levelSelectionScreen.gameObject.SetActive(true);
         Game.currentScreen = GameScreens.StageSelect;
     }
 	

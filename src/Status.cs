@@ -19,3 +19,34 @@ public enum GameState
     GameLoading,
     Restart
 }
+
+/// <summary>
+/// PlayerMoveX.GameStatus values: 1 runs the game, 0 stops it on death.
+/// </summary>
+public enum Status
+{
+    Ready,
+    Running,
+    Paused
+}
+
+/// <summary>
+/// Movement directions in quarter turns: movementDirection * 90 degrees turns the camera.
+/// </summary>
+public enum Direction
+{
+    Right,
+    Down,
+    Left,
+    Up
+}
+
+/// <summary>
+/// Obstacle kinds; a death on a Gap is the electric one.
+/// </summary>
+public enum ObstacleType
+{
+    Gap,
+    Blocker,
+    TrophyMovingObstacle
+}
