@@ -196,7 +196,6 @@ public class Game
 			
 			storedCurrentDay = totalDays;
 			PlayerPrefs.SetInt("storedCurrentDay",storedCurrentDay);
-			PlayerPrefs.SetInt("allTimeTotalScore",allTimeTotalScore);
 			PlayerPrefs.SetInt("dayBestScore",dayBestScore);
 			PlayerPrefs.SetInt("dayTotalGamesPlayed",dayTotalGamesPlayed);
 		}

@@ -20,6 +20,7 @@ public class InterstitialAdDemo : MonoBehaviour
 			desc.Android_AdMob_UnitID = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
 			desc.EventCallback = eventCallback;
 			ad = InterstitialAdManager.CreateAd(desc, createdCallback);
+			cacheAd();
 			DontDestroyOnLoad(singleton);
 		}
 		return singleton;
@@ -27,8 +28,8 @@ public class InterstitialAdDemo : MonoBehaviour
 
 	static void createdCallback(bool succeeded)
 	{
-		if (succeeded)
-			cacheAd();
+		if (!succeeded)
+			Debug.LogError("AdMob interstitial was not created");
 	}
 
 	static void eventCallback(InterstitialAdEvents adEvent, string eventMessage)

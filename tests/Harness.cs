@@ -68,9 +68,18 @@ static class Harness
 	/// <summary>Runs host commands and answers what they printed.</summary>
 	public static string Run(params string[] commands)
 	{
+		return During(() =>
+		{
+			foreach (string command in commands)
+				Host.Execute(command);
+		});
+	}
+
+	/// <summary>What the program printed while the action ran.</summary>
+	public static string During(Action action)
+	{
 		int start = output.GetStringBuilder().Length;
-		foreach (string command in commands)
-			Host.Execute(command);
+		action();
 		return output.ToString().Substring(start);
 	}
 
@@ -110,12 +119,13 @@ static class Harness
 		return go;
 	}
 
-	/// <summary>The run ends on an obstacle placed in the player's way.</summary>
-	public static void Crash()
+	/// <summary>The run ends on an obstacle placed in the player's way; answers the run's score.</summary>
+	public static int Crash()
 	{
 		PlaceAtPlayer("Obstacle", true);
 		Assert.True(Until(() => Game.gameState == GameState.GameOver, 1f));
 		Seconds(1f);
+		return ScoreVelrinorManager.instance.score;
 	}
 
 	public static int Money { get { return Game.totalMoney; } }

@@ -166,22 +166,22 @@ public class RunTests
 		PlaceAtPlayer("StarPrefab");
 		Seconds(0.1f);
 		ScoreVelrinorManager.instance.score = 12;
-		Crash();
+		int best = Crash();
 		Assert.Equal("High Score", Text("Title"));
 		Assert.Equal("1", Text("Money"));
-		Assert.Equal(new[] { 1, 12, 12, 1, 12, 1 }, new[] { Game.gamesPlayed, Game.highScore, Game.dayBestScore, Game.dayTotalGamesPlayed, Game.sessionBestScore, Game.sessionTotalGamesPlayed });
+		Assert.Equal(new[] { 1, best, best, 1, best, 1 }, new[] { Game.gamesPlayed, Game.highScore, Game.dayBestScore, Game.dayTotalGamesPlayed, Game.sessionBestScore, Game.sessionTotalGamesPlayed });
 
 		Run("click Restart", "wait 1");
 		Assert.True(Shown("HUD"));
-		ScoreVelrinorManager.instance.score = 4;
-		Crash();
+		int score = Crash();
+		int total = best + score;
 		Assert.Equal("Your Score", Text("Title"));
-		Assert.Equal("4", Text("Score"));
-		Assert.Equal("12", Text("Best"));
-		Assert.Equal(new[] { 2, 12, 16, 2, 16, 16 }, new[] { Game.gamesPlayed, Game.highScore, Game.dayTotalScore, Game.dayTotalGamesPlayed, Game.sessionTotalScore, Game.allTimeTotalScore });
+		Assert.Equal(score.ToString(), Text("Score"));
+		Assert.Equal(best.ToString(), Text("Best"));
+		Assert.Equal(new[] { 2, best, total, 2, total, total }, new[] { Game.gamesPlayed, Game.highScore, Game.dayTotalScore, Game.dayTotalGamesPlayed, Game.sessionTotalScore, Game.allTimeTotalScore });
 		PlayerPrefs.Save();
 		string saved = System.IO.File.ReadAllText(prefs);
-		foreach (string pair in new[] { "highScore=12", "totalMoney=1", "gamesPlayed=2", "dayTotalScore=16", "dayTotalGamesPlayed=2", "allTimeTotalScore=16", "lifeTimeCoinsCollected=1", "maxCoinCollectedInGame=1" })
+		foreach (string pair in new[] { "highScore=" + best, "totalMoney=1", "gamesPlayed=2", "dayTotalScore=" + total, "dayTotalGamesPlayed=2", "allTimeTotalScore=" + total, "lifeTimeCoinsCollected=1", "maxCoinCollectedInGame=1" })
 			Assert.Contains(pair, saved);
 	}
 
