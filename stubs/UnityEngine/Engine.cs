@@ -21,7 +21,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27
 	}
 
@@ -237,7 +236,7 @@ namespace UnityEngine
 
 		public static Camera main
 		{
-			get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); }
+			get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera"); }
 		}
 
 		/// <summary>Viewport x and y (0 to 1) at distance z in front of the camera, by its field of view.</summary>
@@ -427,13 +426,11 @@ namespace UnityEngine
 
 	public enum HorizontalWrapMode
 	{
-		Wrap,
-		Overflow
+		Wrap
 	}
 
 	public enum VerticalWrapMode
 	{
-		Truncate,
 		Overflow
 	}
 }

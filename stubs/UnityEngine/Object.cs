@@ -47,7 +47,7 @@ namespace UnityEngine
 			return name + " (" + GetType().Name + ")";
 		}
 
-		public static void Destroy(Object obj, float t = 0f)
+		public static void Destroy(Object obj)
 		{
 			PlayerLoop.destroyQueue.Add(obj);
 		}
@@ -205,7 +205,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
 		public T GetComponent<T>()
 		{

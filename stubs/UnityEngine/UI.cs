@@ -17,12 +17,10 @@ namespace UnityEngine.UI
 
 	public class Image : Graphic
 	{
-		public Sprite sprite;
 	}
 
 	public class Slider : Behaviour
 	{
-		public float value;
 	}
 
 	public class InputField : Behaviour
