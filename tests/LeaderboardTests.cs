@@ -13,7 +13,7 @@ public class LeaderboardTests
 	}
 
 	[Fact]
-	public void TwoPlayersAreRankedInEachOthersLeaderboard()
+	public void PlayersAreRankedInEachOthersLeaderboard()
 	{
 		int port = FreePort();
 		var server = new LeaderboardServer(port);
@@ -22,27 +22,31 @@ public class LeaderboardTests
 		{
 			string url = "http://127.0.0.1:" + port + "/leaderboard";
 			string alice = Start(server: url);
-			string best = RunScoring(9).ToString();
+			string best = RunScoring(40).ToString();
 			Assert.Equal("You are in bottom 50% of the players.", Text("RankMessage"));
 			Run("click MainMenu", "wait 1", "click Leaderboard", "click EditName", "type Name Alice", "type Email alice@example.com", "click Save", "click Cancel");
-			Assert.Equal("Alice", VelrinorBoard.PlayerName);
+			foreach (int score in new[] { 30, 25, 20, 15, 10 })
+			{
+				Start(server: url);
+				RunScoring(score);
+			}
 
 			Start(server: url);
-			string second = RunScoring(4).ToString();
-			Assert.Equal("You are in bottom 50% of the players.", Text("RankMessage"));
+			string last = RunScoring(2).ToString();
 			Run("click MainMenu", "wait 1", "click Leaderboard", "wait 0.5");
-			Assert.Equal("2/2", Text("Rank"));
+			Assert.Equal("7/7", Text("Rank"));
 			Assert.Equal(new[] { "1", "Alice", best }, new[] { Text("Rank1"), Text("Name1"), Text("Score1") });
-			Assert.Equal(new[] { "2", "Me", second }, new[] { Text("Rank2"), Text("Name2"), Text("Score2") });
-			string bob = VelrinorBoard.PlayerName;
+			Assert.Equal(new[] { "7/7", "Me" }, new[] { Text("Rank5"), Text("Name5") });
+			Run("click Down");
+			Assert.Equal(new[] { "5", "7", "Me", last }, new[] { Text("Rank1"), Text("Rank3"), Text("Name3"), Text("Score3") });
+			Run("click Up");
+			Assert.Equal(new[] { "1", "Alice" }, new[] { Text("Rank1"), Text("Name1") });
 
 			Start(alice, url);
 			AtMenu();
 			Run("click Leaderboard", "wait 0.5");
-			Assert.Equal("1/2", Text("Rank"));
-			Assert.Equal(new[] { "Me", best, bob, second }, new[] { Text("Name1"), Text("Score1"), Text("Name2"), Text("Score2") });
-			Run("click Down");
-			Assert.Equal("Me", Text("Name1"));
+			Assert.Equal("1/7", Text("Rank"));
+			Assert.Equal(new[] { "Me", best }, new[] { Text("Name1"), Text("Score1") });
 			Run("click Board", "wait 0.5");
 			Assert.Equal("1/1", Text("Rank"));
 			Assert.Equal("0", Text("Score1"));

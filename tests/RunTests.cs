@@ -27,14 +27,17 @@ public class RunTests
 	public void ARunFromPlayEndsOnTheGameOverScreenWithItsScore()
 	{
 		Start();
-		Play();
+		AtMenu();
+		Assert.Contains("[analytics] Mission name=Game_Start", Run("click Play"));
 		Assert.True(Shown("HUD"));
 		Assert.False(Shown("MainMenu"));
 		Run("wait 3", "tap");
 		Assert.True(ScoreVelrinorManager.instance.score > 0);
-		Assert.True(Until(() => Shown("GameOver")));
+		string printed = During(() => Until(() => Shown("GameOver")));
 		Seconds(0.1f);
 		int score = ScoreVelrinorManager.instance.score;
+		Assert.Contains("[analytics] MissionOver result=Mission_Failed", printed);
+		Assert.Contains("[analytics] Leaderboard-Score score=" + score, printed);
 		Assert.Equal(score.ToString(), Text("Score"));
 		Assert.Equal("High Score", Text("Title"));
 		Assert.Equal(score.ToString(), Text("Best"));
