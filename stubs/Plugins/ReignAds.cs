@@ -117,25 +117,9 @@ namespace Reign.Plugin
 		internal static string DeviceId()
 		{
 			string path = PlayerPrefs.FilePath + ".deviceid";
-			try
-			{
-				if (File.Exists(path))
-				{
-					string kept = File.ReadAllText(path).Trim();
-					if (kept.Length > 0)
-						return kept;
-				}
-			}
-			catch (IOException) { }
-			catch (UnauthorizedAccessException) { }
-			string id = Guid.NewGuid().ToString("N");
-			try
-			{
-				File.WriteAllText(path, id);
-			}
-			catch (IOException) { }
-			catch (UnauthorizedAccessException) { }
-			return id;
+			if (!File.Exists(path))
+				File.WriteAllText(path, Guid.NewGuid().ToString("N"));
+			return File.ReadAllText(path).Trim();
 		}
 	}
 }

@@ -88,57 +88,50 @@ namespace Reign
 
 		public static void ReportScore(string leaderboardID, float score, ReportScoreCallbackMethod callback)
 		{
-			string error = Refuse(KnownLeaderboard(leaderboardID), "score " + score.ToString(CultureInfo.InvariantCulture) + " not reported to " + leaderboardID);
+			string error = Refuse("score " + score.ToString(CultureInfo.InvariantCulture) + " not reported to " + leaderboardID);
 			if (callback != null)
 				callback(false, error);
 		}
 
 		public static void RequestScores(string leaderboardID, int offset, int range, RequestScoresCallbackMethod callback)
 		{
-			string error = Refuse(KnownLeaderboard(leaderboardID), "scores " + offset + "-" + (offset + range - 1) + " of " + leaderboardID + " not loaded");
+			string error = Refuse("scores " + offset + "-" + (offset + range - 1) + " of " + leaderboardID + " not loaded");
 			if (callback != null)
 				callback(null, false, error);
 		}
 
 		public static void ReportAchievement(string achievementID, float percentComplete, ReportAchievementCallbackMethod callback)
 		{
-			bool known = desc != null && desc.AchievementDescs != null && Array.Exists(desc.AchievementDescs, a => a != null && a.ID == achievementID);
-			string error = Refuse(known ? null : "unknown achievement " + achievementID, "achievement " + achievementID + " (" + percentComplete.ToString(CultureInfo.InvariantCulture) + "%) not reported");
+			string error = Refuse("achievement " + achievementID + " (" + percentComplete.ToString(CultureInfo.InvariantCulture) + "%) not reported");
 			if (callback != null)
 				callback(false, error);
 		}
 
 		public static void RequestAchievements(RequestAchievementsCallbackMethod callback)
 		{
-			string error = Refuse(null, "achievements not loaded");
+			string error = Refuse("achievements not loaded");
 			if (callback != null)
 				callback(Array.Empty<Achievement>(), false, error);
 		}
 
 		public static void ShowNativeScoresPage(string leaderboardID, ShowNativeViewDoneCallbackMethod callback)
 		{
-			string error = Refuse(KnownLeaderboard(leaderboardID), "leaderboard " + leaderboardID + " not shown");
+			string error = Refuse("leaderboard " + leaderboardID + " not shown");
 			if (callback != null)
 				callback(false, error);
 		}
 
 		public static void ShowNativeAchievementsPage(ShowNativeViewDoneCallbackMethod callback)
 		{
-			string error = Refuse(null, "achievements page not shown");
+			string error = Refuse("achievements page not shown");
 			if (callback != null)
 				callback(false, error);
 		}
 
-		static string KnownLeaderboard(string leaderboardID)
+		// The reason a request fails: not initialized, or else no sign-in.
+		static string Refuse(string what)
 		{
-			bool known = desc != null && desc.LeaderboardDescs != null && Array.Exists(desc.LeaderboardDescs, l => l != null && l.ID == leaderboardID);
-			return known ? null : "unknown leaderboard " + leaderboardID;
-		}
-
-		// The reason a request fails: not initialized, an unknown ID, or (always, at last) no sign-in.
-		static string Refuse(string unknown, string what)
-		{
-			string error = what + ": " + (desc == null ? "scores are not initialized" : unknown ?? "not signed in (" + NoSignIn + ")");
+			string error = what + ": " + (desc == null ? "scores are not initialized" : "not signed in (" + NoSignIn + ")");
 			Debug.Log("[scores] " + error);
 			return error;
 		}

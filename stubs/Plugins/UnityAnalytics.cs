@@ -6,14 +6,12 @@ using System.Text;
 
 namespace UnityEngine.Analytics
 {
-	public enum AnalyticsResult { Ok, InvalidData }
+	public enum AnalyticsResult { Ok }
 
 	public static class Analytics
 	{
 		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
 		{
-			if (string.IsNullOrEmpty(customEventName))
-				return AnalyticsResult.InvalidData;
 			StringBuilder line = new StringBuilder("[analytics] ").Append(customEventName);
 			if (eventData != null)
 				foreach (KeyValuePair<string, object> pair in eventData)
