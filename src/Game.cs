@@ -196,6 +196,7 @@ public class Game
 			
 			storedCurrentDay = totalDays;
 			PlayerPrefs.SetInt("storedCurrentDay",storedCurrentDay);
+			PlayerPrefs.SetInt("dayTotalScore",dayTotalScore);
 			PlayerPrefs.SetInt("dayBestScore",dayBestScore);
 			PlayerPrefs.SetInt("dayTotalGamesPlayed",dayTotalGamesPlayed);
 		}

@@ -211,6 +211,7 @@ public class GameManager : MonoBehaviour
             Game.SetState(GameState.Paused);
         }
         Time.timeScale = 0;
+        canEvaluate = false;
         AudioManager.instance.MuteGamePlay();
     }
 
@@ -284,9 +285,9 @@ public class GameManager : MonoBehaviour
     /// Losing focus or leaving the app mid-run (GameStatus 1) opens the pause screen, so play does
     /// not carry on unseen.
     /// </summary>
-    void OnApplicationResume(bool status)
+    void OnApplicationPause(bool status)
     {
-        if (status == false)
+        if (status)
         {
             if (PlayerMoveX.GameStatus != 1)
                 return;

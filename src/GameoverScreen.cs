@@ -223,7 +223,7 @@ public class GameoverScreen : MonoBehaviour
 
 	private void CallbackCashAdded ()
 	{
-		// Each completed ad adds 20 to the vault; the label counter below goes up by one per ad.
+		// Each completed ad adds 20 to the vault and to the cash earned label below.
 		Game.AddMoneyToVault (20);
 		Game.SaveGameSettings ();
 		if (watchVideoAdsTween) {
@@ -243,7 +243,7 @@ public class GameoverScreen : MonoBehaviour
 		// after the ad callback.
 		yield return null;
 
-		cashEarned++;
+		cashEarned += 20;
 		int mCash = cashEarned;
 		cashEarnedLabel.text = string.Format ("${0}", mCash);
 		

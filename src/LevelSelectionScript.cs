@@ -139,8 +139,9 @@ public class LevelSelectionScript : MonoBehaviour
 	
 	private void MoveHouse (float mOffSet)
 	{
-		// Only the stored target changes; nothing shown moves it.
+		// The board holder moves in x to the stored target.
 		target.x += mOffSet;
+		areaBoardHolder.localPosition = new Vector3 (target.x, areaBoardHolder.localPosition.y, areaBoardHolder.localPosition.z);
 	}
 	
 	void OnDestroy ()

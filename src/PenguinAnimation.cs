@@ -31,7 +31,7 @@ public class PenguinAnimation : MonoBehaviour {
 	}
 	
 	void Update () {
-	
+		ComputeDashAnimation ();
 	}
 
 	internal void PlayIdleAnimation(){

@@ -25,7 +25,7 @@ public class RateGameHotfoot : MonoBehaviour{
  public static void RateLater() {
 }
  public void RateNever() {
-   // Stores 0, the same value as not rated, so prompts keep coming.
-   Game.SaveRatedGame (0);
+   // Stores 1, as rating does, so only the share prompt comes after games.
+   Game.SaveRatedGame (1);
  }
  }

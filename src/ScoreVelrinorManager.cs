@@ -88,9 +88,9 @@ public class ScoreVelrinorManager : MonoBehaviour
         
         HudScreen.instance.scoreTextMesh.text = score.ToString();
 
-        // Triggers when this bump crosses the high score, e.g. best 12 and score going from 10 to
-        // 15.
-        if (Game.highScore > 0 && Game.highScore > (score- value) && Game.highScore < score)
+        // Triggers when this bump goes past the high score, e.g. best 12 and score going from 10 or
+        // 12 to 17.
+        if (Game.highScore > 0 && Game.highScore >= (score- value) && Game.highScore < score)
         {
             HudScreen.instance.ActivateBestScoreEffect();
             AudioManager.instance.highScoreSound.Play();

@@ -208,7 +208,7 @@ public class ScoresDemo : MonoBehaviour
     public void ReportScoreButton_Clicked(int leaderBoardid,float score,LeaderboardScreen ldsc)
     {
         
-        if (singleton == null && !isSignedIn)
+        if (singleton == null || !isSignedIn)
             return;
 
         leaderboardScreen = ldsc;
@@ -221,7 +221,7 @@ public class ScoresDemo : MonoBehaviour
         else
         {
 			
-			ScoreManager.ReportScore("Level1", score, reportScoreCallback);
+			ScoreManager.ReportScore("Level2", score, reportScoreCallback);
         }
     }
 
@@ -327,7 +327,7 @@ public class ScoresDemo : MonoBehaviour
         {
             Debug.LogError(errorMessage);
         }
-        else {
+        else if (succeeded) {
             isSignedIn = true;
 
         }

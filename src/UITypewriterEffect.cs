@@ -63,7 +63,8 @@ public class UITypewriterEffect : MonoBehaviour
 
     internal void StartTypeWriter()
     {
-        // Calling again while a run is active starts a second coroutine writing to the same Text.
+        // Calling again while a run is active stops it and starts over.
+        StopAllCoroutines();
         StartCoroutine(SimulateEffect());
     }
     internal void DisplayText(string mMessage)

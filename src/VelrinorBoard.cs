@@ -70,7 +70,7 @@ public class VelrinorBoard : MonoBehaviour {
         calledInitStart = true;
         string osVersion = System.Environment.OSVersion.Version.ToString();
 
-        string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\", \"device_info\":{ \"os\":\"wp\", \"osversion\": \"" + osVersion + "\",\"model\":\"GT-I9300\", \"isemulator\": false, \"gameversion\": \"1.0\", \"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" }, \"request\": { \"type\": \"check device Id\" } }}";
+        string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\", \"device_info\":{ \"os\":\"wp\", \"osversion\": \"" + osVersion + "\",\"model\":\"GT-I9300\", \"isemulator\": false, \"gameversion\": \"1.0\", \"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" }, \"request\": { \"type\": \"check device Id\" } }}";
         WWWForm form = new WWWForm();
         form.AddField("request", postData);
 
@@ -103,7 +103,7 @@ public class VelrinorBoard : MonoBehaviour {
                     if (!sentHighScoreToServer)
                     {
                         currentScore = bestScore;
-                        SubmitScore(null, currentScore + 1, 0);
+                        SubmitScore(null, currentScore, 0);
                         sentHighScoreToServer = true;
                     }
                 }
@@ -147,7 +147,7 @@ public class VelrinorBoard : MonoBehaviour {
 
 
 
-        string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update and send score\", \"data\":{ \"score\":\"" + (int)currentScore + "\" } } }}";
+        string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update and send score\", \"data\":{ \"score\":\"" + (int)currentScore + "\" } } }}";
         WWWForm form = new WWWForm();
         form.AddField("request", postData);
         var www = new WWW(myUri, form);
@@ -344,7 +344,7 @@ public class VelrinorBoard : MonoBehaviour {
     {
 
 
-        string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch Scores And Ranks\" } }}";
+        string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch Scores And Ranks\" } }}";
         WWWForm form = new WWWForm();
         form.AddField("request", postData);
         var www = new WWW(myUri, form);
@@ -460,7 +460,7 @@ public class VelrinorBoard : MonoBehaviour {
     {
 
 
-        string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch scores\", \"data\":{ \"scope\":\"24hrs\" , \"startingrank\":\"" + minrank + "\",\"endingrank\":\"" + maxrank + "\"} } }}";
+        string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch scores\", \"data\":{ \"scope\":\"24hrs\" , \"startingrank\":\"" + minrank + "\",\"endingrank\":\"" + maxrank + "\"} } }}";
         WWWForm form = new WWWForm();
         form.AddField("request", postData);
         var www = new WWW(myUri, form);
@@ -555,11 +555,11 @@ public class VelrinorBoard : MonoBehaviour {
 
         if (EmailId.Contains("@"))
         {
-            postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + "1\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\"" + PlayerName + "\",\"email\":[\"" + EmailId + "\"] } } }}";
+            postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + "1\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\"" + PlayerName.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",\"email\":[\"" + EmailId.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"] } } }}";
         }
         else
         {
-            postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + "1\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\"" + PlayerName + "\" } } }}";
+            postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + "1\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\"" + PlayerName.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\" } } }}";
         }
         WWWForm form = new WWWForm();
         form.AddField("request", postData);

@@ -12,7 +12,7 @@ public class backgroundParalexEffect : MonoBehaviour {
 		if (rend) {
 			mtrl = rend.material;
 		}
-		transform.localPosition = new Vector3 (Camera.main.ViewportToWorldPoint (new Vector3 (1, 1, transform.position.z)).z, transform.localPosition.y, transform.localPosition.z);
+		transform.localPosition = new Vector3 (Camera.main.ViewportToWorldPoint (new Vector3 (1, 1, transform.position.z)).x, transform.localPosition.y, transform.localPosition.z);
 		float curx = transform.localPosition.x;
 		if (curx < -9) {
 			transform.localPosition = new Vector3 (-9, transform.localPosition.y, transform.localPosition.z);

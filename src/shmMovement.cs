@@ -12,9 +12,9 @@ public class shmMovement : MonoBehaviour
 
     void Update()
     {
-        // Speed follows cos(Time.time), so the object swings back and forth in x with a period of
-        // about 6.28 seconds.
-        transform.position = transform.position + new Vector3(distance * Mathf.Cos(Time.time), 0f, 0f) * movementSpeed *
+        // Speed follows cos(Time.time), so the object swings back and forth along moveDirection with
+        // a period of about 6.28 seconds.
+        transform.position = transform.position + moveDirection * (distance * Mathf.Cos(Time.time)) * movementSpeed *
             Time.deltaTime;
     }
 }

@@ -154,7 +154,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void ShmMovementSwingsInXAsDistanceTimesTheSineOfTime()
+	public void ShmMovementSwingsAlongItsDirectionAsDistanceTimesTheSineOfTime()
 	{
 		Start();
 		AtMenu();
@@ -166,10 +166,10 @@ public class ComponentTests
 		for (int i = 0; i < 7; i++)
 		{
 			Seconds(0.5f);
-			float expected = 1f + 2f * (float)(Math.Sin(Time.time) - Math.Sin(t0));
-			Assert.InRange(bubble.transform.position.x, expected - 0.05f, expected + 0.05f);
+			float expected = 2f + 2f * (float)(Math.Sin(Time.time) - Math.Sin(t0));
+			Assert.InRange(bubble.transform.position.y, expected - 0.05f, expected + 0.05f);
 		}
-		Assert.Equal((2f, 3f), (bubble.transform.position.y, bubble.transform.position.z));
+		Assert.Equal((1f, 3f), (bubble.transform.position.x, bubble.transform.position.z));
 	}
 
 	[Fact]

@@ -73,7 +73,7 @@ public class MenuTests
 		int money = Money;
 		Assert.Contains("Chartboost rewarded video shown", Run("click WatchVideo"));
 		Assert.Equal(money + 20, Money);
-		Assert.Equal("$1", Text("VideoCash"));
+		Assert.Equal("$20", Text("VideoCash"));
 		Assert.Equal((money + 20).ToString(), Text("Money"));
 
 		Start();
@@ -326,6 +326,7 @@ public class MenuTests
 		Assert.DoesNotContain("[Left]", Shows);
 		Run("click Right", "click Right");
 		Assert.Equal(2, LevelSelectionScript.instance.currentMission);
+		Assert.Equal(-1700f, LevelSelectionScript.instance.areaBoardHolder.localPosition.x);
 		Assert.DoesNotContain("[Right]", Shows);
 		Run("click Left");
 		Assert.Contains("[Left] [Right]", Shows);
@@ -372,6 +373,7 @@ public class MenuTests
 		Start(Prefs("storedCurrentDay=" + (today - 1), "dayTotalGamesPlayed=5", "dayTotalScore=50", "dayBestScore=20", "allTimeTotalScore=50", "gamesPlayed=5"));
 		AtMenu();
 		Assert.Equal(new[] { 0, 0, 0, today }, new[] { Game.dayTotalGamesPlayed, Game.dayTotalScore, Game.dayBestScore, Game.storedCurrentDay });
+		Assert.Equal((0, 50), (PlayerPrefs.GetInt("dayTotalScore"), PlayerPrefs.GetInt("allTimeTotalScore")));
 		Run("click Play");
 		int score = Crash();
 		Assert.Equal(new[] { 1, score, score, 50 + score }, new[] { Game.dayTotalGamesPlayed, Game.dayTotalScore, Game.dayBestScore, Game.allTimeTotalScore });

@@ -42,6 +42,8 @@ public class RunTests
 		Assert.Equal("High Score", Text("Title"));
 		Assert.Equal(score.ToString(), Text("Best"));
 		Assert.False(Shown("HUD"));
+		ScoresDemo.singleton.isSignedIn = true;
+		Assert.Contains("not reported to Level2", During(() => ScoresDemo.singleton.ReportScoreButton_Clicked(2, score, null)));
 	}
 
 	[Fact]
@@ -209,6 +211,8 @@ public class RunTests
 		Assert.Equal(1f, Time.timeScale);
 		Seconds(0.5f);
 		Assert.True(PlayerMoveX.instance.transform.position.x > x);
+		Run("click Pause", "click Resume", "wait 0.3", "click Pause", "wait 2");
+		Assert.Equal(0f, Time.timeScale);
 	}
 
 	[Fact]
