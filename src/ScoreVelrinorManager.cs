@@ -88,8 +88,8 @@ public class ScoreVelrinorManager : MonoBehaviour
         
         HudScreen.instance.scoreTextMesh.text = score.ToString();
 
-        // Triggers when this bump goes past the high score, e.g. best 12 and score going from 10 or
-        // 12 to 17.
+        // Triggers when this bump goes past the high score, e.g. best 12 and score going from 10 to
+        // 15 or from 12 to 17.
         if (Game.highScore > 0 && Game.highScore >= (score- value) && Game.highScore < score)
         {
             HudScreen.instance.ActivateBestScoreEffect();
