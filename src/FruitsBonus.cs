@@ -20,7 +20,7 @@ public class FruitsBonus : MonoBehaviour {
 				return;
 			}
 		}
-		if (PlayerMoveX.GameStatus == 1) {
+		if (PlayerMoveX.GameStatus == (int) Status.Running) {
 			float distancex = PlayerMoveX.instance.transform.position.x - transform.position.x;
 			if (distancex < 0) {
 				distancex *= -1;

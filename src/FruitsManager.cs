@@ -17,7 +17,7 @@ public class FruitsManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (PlayerMoveX.GameStatus == 1) {
+		if (PlayerMoveX.GameStatus == (int) Status.Running) {
 			// Post-decrement: a counter starting at 300 spawns after 301 playing frames.
 			if (createCounter-- <= 0) {
 				createCounter = Random.Range (minValue, maxValue);

@@ -253,7 +253,7 @@ public class GameManager : MonoBehaviour
             stepCount++;
             HudScreen.instance.resumeTimeLabel.text = (steps-stepCount).ToString();
             // After the third step the label is hidden and the in-game time scale comes back.
-            if (stepCount >= 3)
+            if (stepCount >= steps)
             {
                 HudScreen.instance.resumeTimeLabel.text = string.Empty;
                 ChangeTimeScaleToRunning();
@@ -282,14 +282,14 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Losing focus or leaving the app mid-run (GameStatus 1) opens the pause screen, so play does
+    /// Losing focus or leaving the app mid-run (Status.Running) opens the pause screen, so play does
     /// not carry on unseen.
     /// </summary>
     void OnApplicationPause(bool status)
     {
         if (status)
         {
-            if (PlayerMoveX.GameStatus != 1)
+            if (PlayerMoveX.GameStatus != (int) Status.Running)
                 return;
             PauseGame();
         }
@@ -299,7 +299,7 @@ public class GameManager : MonoBehaviour
     {
         if (status == false)
         {
-            if (PlayerMoveX.GameStatus != 1)
+            if (PlayerMoveX.GameStatus != (int) Status.Running)
                 return;
             PauseGame();
         }

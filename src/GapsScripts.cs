@@ -18,7 +18,7 @@ public class GapsScripts : MonoBehaviour {
 			DestroyImmediate(this.gameObject);
 			return;
 		}
-		if (PlayerMoveX.GameStatus == 1) {
+		if (PlayerMoveX.GameStatus == (int) Status.Running) {
 			if (PlayerMoveX.instance != null && PlayerMoveX.instance.transform.parent == transform.parent && !PlayerMoveX.instance.dashOn) {
 				// Gaps at or behind dashStopCounter are ignored, giving grace after a dash.
 				if (transform.position.x > PlayerMoveX.instance.dashStopCounter) {

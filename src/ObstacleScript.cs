@@ -21,7 +21,7 @@ public class ObstacleScript : MonoBehaviour {
 	}
 	public void changeSprite(){
 		if (isMovingObstacle) {
-			type = 2;
+			type = (int) ObstacleType.TrophyMovingObstacle;
 			// Moving obstacles: one in three use sprite2, otherwise half of the rest use sprite3,
 			// else sprite1 stays.
 			bool small = (Random.Range(0,3) == 0);
@@ -42,9 +42,9 @@ public class ObstacleScript : MonoBehaviour {
 			}
 
 		} else {
-			// Only type 1 fixed obstacles vary by score: above 80 like moving ones, above 30 half
+			// Only fixed blockers vary by score: above 80 like moving ones, above 30 half
 			// use sprite2.
-			if (type == 1) {
+			if (type == (int) ObstacleType.Blocker) {
 				if (ScoreVelrinorManager.instance.score > 80) {
 					bool small = (Random.Range (0, 3) == 0);
 					if (small && sprite2 != null) {
@@ -81,7 +81,7 @@ public class ObstacleScript : MonoBehaviour {
 			gameObject.SetActive (false);
 			return;
 		}
-		if (PlayerMoveX.GameStatus == 1) {
+		if (PlayerMoveX.GameStatus == (int) Status.Running) {
 			float distancez = PlayerMoveX.instance.transform.position.z - transform.position.z;
 			if (distancez < 0) {
 				distancez *= -1;

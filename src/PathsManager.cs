@@ -29,7 +29,7 @@ public class PathsManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void FixedUpdate () {
-		if (PlayerMoveX.GameStatus == 1) {
+		if (PlayerMoveX.GameStatus == (int) Status.Running) {
 			if (PlayerMoveX.instance.adjustGameOn) {
 				return;
 			}

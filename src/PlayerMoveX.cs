@@ -77,12 +77,10 @@ public class PlayerMoveX : MonoBehaviour
         {
             if (InputController.UserButtonPressedDown)
             {
-                // 1 is the running status, the same value Status.Running is compared against
-                // elsewhere.
-                GameStatus = 1;
+                GameStatus = (int) Status.Running;
             }
         }
-        else if (GameStatus == (int) Status.Ready && deathType != 0)
+        else if (GameStatus == (int) Status.Ready && deathType != (int) ObstacleType.Gap)
         {
             // After a non-electric death the player drifts back in x, faster each step as
             // deathCounter grows.
@@ -226,13 +224,13 @@ public class PlayerMoveX : MonoBehaviour
     {
         slowCamera = true;
         moveCounter = 0;
-        GameStatus = 1;
+        GameStatus = (int) Status.Running;
         Jump();
     }
 
     public void endGame()
     {
-        GameStatus = 0;
+        GameStatus = (int) Status.Ready;
         if (normalAnimObject)
             normalAnimObject.SetActive(false);
         if (hitAnimObject)
@@ -250,14 +248,14 @@ public class PlayerMoveX : MonoBehaviour
             normaltrail.gameObject.SetActive(false);
         }
 
-        if (shockDeath && deathType == 0)
+        if (shockDeath && deathType == (int) ObstacleType.Gap)
         {
             shockDeath.gameObject.SetActive(true);
             shockDeath.Play();
         }
 
 
-        if (hitParticle && deathType != 0)
+        if (hitParticle && deathType != (int) ObstacleType.Gap)
         {
             hitParticle.gameObject.SetActive(true);
             hitParticle.Play();
@@ -267,7 +265,7 @@ public class PlayerMoveX : MonoBehaviour
 
         if (AudioManager.instance != null)
         {
-            if (deathType != 0)
+            if (deathType != (int) ObstacleType.Gap)
                 AudioManager.instance.gameOverHitSound.Play();
             else
                 AudioManager.instance.ElectricHitSound.Play();
@@ -282,7 +280,7 @@ public class PlayerMoveX : MonoBehaviour
     /// </summary>
     public void RestartGame()
     {
-        GameStatus = 1;
+        GameStatus = (int) Status.Running;
         moveCounter = 0;
         dashOn = false;
         dashStopCounter = 0;

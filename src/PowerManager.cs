@@ -26,7 +26,7 @@ public class PowerManager : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (PlayerMoveX.GameStatus == 1)
+        if (PlayerMoveX.GameStatus == (int) Status.Running)
         {
             if (createCounter-- <= 0)
             {

@@ -26,7 +26,7 @@ public class backgroundColorChange : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (PlayerMoveX.GameStatus == 1) {
+		if (PlayerMoveX.GameStatus == (int) Status.Running) {
 			if(counterColorChange>0){
 				Color color = new Color(1f,1f,1f,1f);
 				// Blend fraction is (steps - counter) / steps, so with 100 steps and counter 75

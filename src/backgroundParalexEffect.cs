@@ -24,7 +24,7 @@ public class backgroundParalexEffect : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		if (PlayerMoveX.GameStatus == 1) {
+		if (PlayerMoveX.GameStatus == (int) Status.Running) {
 			float movespeed = PlayerMoveX.instance.speed+PlayerMoveX.instance.dashOnSpeed;
 			if(mtrl){
 				// Offset advances one texture repeat every 30 world units, looking one fixed step
