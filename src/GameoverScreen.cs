@@ -244,8 +244,7 @@ public class GameoverScreen : MonoBehaviour
 		yield return null;
 
 		cashEarned += 20;
-		int mCash = cashEarned;
-		cashEarnedLabel.text = string.Format ("${0}", mCash);
+		cashEarnedLabel.text = string.Format ("${0}", cashEarned);
 		
 		refreshCoinLabel ();
 

@@ -4,26 +4,17 @@ public class InputController
 {
 	internal static bool UserButtonPressedContinous{
 		get{
-			bool retVar = false;
-			retVar = Input.GetMouseButton (0);
-
-			return retVar;
+			return Input.GetMouseButton (0);
 		}
 	}
 	internal static bool UserButtonPressedUp{
 		get{
-			bool retVar = false;
-			retVar = Input.GetMouseButtonUp (0);
-
-			return retVar;
+			return Input.GetMouseButtonUp (0);
 		}
 	}
 	internal static bool UserButtonPressedDown{
 		get{
-			bool retVar = false;
-			retVar = Input.GetMouseButtonDown (0);
-
-			return retVar;
+			return Input.GetMouseButtonDown (0);
 		}
 	}
 }

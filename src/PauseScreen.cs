@@ -18,11 +18,7 @@ public class PauseScreen : MonoBehaviour
 
 	void Start ()
 	{
-		string MissionName = "Paused";
-
-	
-
-		missionText.text = MissionName;
+		missionText.text = "Paused";
 	}
 
 	void Update ()

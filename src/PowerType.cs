@@ -98,7 +98,6 @@ public class PowerType : MonoBehaviour
 
                     if (PathsManager.instance != null && PathsManager.instance.paths != null)
                     {
-                        var counter = 0;
                         foreach (var path in PathsManager.instance.paths)
                         {
                             // Exact float match against the lane grid; the lane at the target has
@@ -110,8 +109,6 @@ public class PowerType : MonoBehaviour
                                 path.pthrenderer.transform.SetParent(path.transform);
                                 break;
                             }
-
-                            counter++;
                         }
                     }
                 }

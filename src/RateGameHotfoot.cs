@@ -8,17 +8,13 @@ public class RateGameHotfoot : MonoBehaviour{
 
  public void RateNow() {
 	AudioManager.instance.buttonClickSound.Play();
-    string url = string.Empty;
-    url = "https://play.google.com/store/apps/details?id=com.velrinor.avoid";
-	Application.OpenURL(url);
+	Application.OpenURL("https://play.google.com/store/apps/details?id=com.velrinor.avoid");
 	// Rated flag 1 switches the post-game prompt to share only.
 	Game.SaveRatedGame (1);
  }
  public static void RateNowStatic() {
 	AudioManager.instance.buttonClickSound.Play();
-	string url = string.Empty;
-    url = "https://play.google.com/store/apps/details?id=com.velrinor.avoid";
-	Application.OpenURL(url);
+	Application.OpenURL("https://play.google.com/store/apps/details?id=com.velrinor.avoid");
 	Game.SaveRatedGame (1);
 }
 

@@ -37,7 +37,6 @@ public class ScoresDemo : MonoBehaviour
 
     public static void initBackup()
     {
-		AchievementDesc achievementDesc = new AchievementDesc();
 		int totalLength = GameVariables.achievements.Length;
 		achievementsSocialCompleted = new bool[totalLength];
 		for (int i = 0; i < achievementsSocialCompleted.Length; i++) {

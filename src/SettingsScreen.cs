@@ -146,10 +146,8 @@ public class SettingsScreen : MonoBehaviour
 
 	public void BtnMoreGames()
 	{
-		string url = string.Empty;
 		AudioManager.instance.buttonClickSound.Play();
-		url = "https://play.google.com/store/search?q=pub:EXAMPLESTUDIO";
-		Application.OpenURL(url);
+		Application.OpenURL("https://play.google.com/store/search?q=pub:EXAMPLESTUDIO");
 	}
 	
     void OnDestroy()

@@ -38,8 +38,7 @@ public class SocialDemo : MonoBehaviour {
     }
 
     public static void captureScreenShotCallback(byte[] data) {
-		string url = string.Empty;
-        url = "https://play.google.com/store/apps/details?id=com.velrinor.avoid";
+		string url = "https://play.google.com/store/apps/details?id=com.velrinor.avoid";
         SocialManager.Share(data, "AvoidSC", "Playing this mad game,Avoid!!. Try it: " + url, "Avoid!!", "Awesome Game", SocialShareDataTypes.Image_PNG);
     }
 
@@ -50,8 +49,7 @@ public class SocialDemo : MonoBehaviour {
 
 	public static void shareGameText()
     {
-		string url = string.Empty;
-        url = "https://play.google.com/store/apps/details?id=com.velrinor.avoid";
+		string url = "https://play.google.com/store/apps/details?id=com.velrinor.avoid";
 		// Shares text only; no image data is passed even though the type says PNG.
 		byte[] bytearr = null;
         SocialManager.Share(bytearr, "AvoidSC", " Playing this mad game, Avoid!! Try it: " + url, "Avoid!!", "Awesome Game", SocialShareDataTypes.Image_PNG);

@@ -77,9 +77,7 @@ public class UITweenPosition : MonoBehaviour
         stepCount += dt * (1f / duration);
         stepCount = Mathf.Clamp01(stepCount);
 
-        Vector3 pos = myTransform.anchoredPosition;
-        pos = startVector + deltaVector * curve.Evaluate(stepCount);
-        myTransform.anchoredPosition = pos;
+        myTransform.anchoredPosition = startVector + deltaVector * curve.Evaluate(stepCount);
 
 
         // Only one of the two events fires per run, chosen by the direction that just finished.

@@ -67,9 +67,7 @@ public class UITweenScale : MonoBehaviour
         stepCount += dt * (1f / duration);
         stepCount = Mathf.Clamp01(stepCount);
 
-        Vector3 pos = myTransform.localScale;
-        pos = startVector + deltaVector * curve.Evaluate(stepCount);
-        myTransform.localScale = pos;
+        myTransform.localScale = startVector + deltaVector * curve.Evaluate(stepCount);
 
         // Stopping clears both flags so FixedUpdate does nothing until another Play call.
         if (stepCount >= 1)
