@@ -7,9 +7,9 @@ public class AchievementInfo{
 	public string name = string.Empty;
 	public string id_Android = string.Empty,id_iOS = string.Empty;
 	public int moneyToClaim = 10000;
-	public AchievementInfo (string mType, string mDesc, string mGoogleID = "", string mGameCenterID = "", int mMoney = 10000)
+	public AchievementInfo (string mName, string mDesc, string mGoogleID = "", string mGameCenterID = "", int mMoney = 10000)
     {
-		name = mType;
+		name = mName;
 		description = mDesc;
 		id_Android = mGoogleID;
 		id_iOS = mGameCenterID;

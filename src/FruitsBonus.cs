@@ -21,16 +21,16 @@ public class FruitsBonus : MonoBehaviour {
 			}
 		}
 		if (PlayerMoveX.GameStatus == (int) Status.Running) {
-			float distancex = PlayerMoveX.instance.transform.position.x - transform.position.x;
-			if (distancex < 0) {
-				distancex *= -1;
+			float distance = PlayerMoveX.instance.transform.position.x - transform.position.x;
+			if (distance < 0) {
+				distance *= -1;
 			}
-			if(distancex<2){
-				distancex = PlayerMoveX.instance.transform.position.z - transform.position.z;
-				if(distancex<0){
-					distancex*=-1;
+			if(distance<2){
+				distance = PlayerMoveX.instance.transform.position.z - transform.position.z;
+				if(distance<0){
+					distance*=-1;
 				}
-				if(distancex<2){
+				if(distance<2){
 					if(ScoreVelrinorManager.instance)
 						ScoreVelrinorManager.instance.AddCoins();
 					if(AudioManager.instance)

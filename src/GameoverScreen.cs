@@ -197,7 +197,7 @@ public class GameoverScreen : MonoBehaviour
 		}
 	}
 
-	public static void HandledidCompleteRewardedVideo (ChartboostSDK.CBLocation arg1, int arg2)
+	public static void HandledidCompleteRewardedVideo (ChartboostSDK.CBLocation location, int reward)
 	{
 		if (ScreenHandler.instance != null)
 			ScreenHandler.instance.gameOverScreen.GetComponent<GameoverScreen> ().CallbackCashAdded ();

@@ -52,8 +52,8 @@ public class PathsMoveX : MonoBehaviour
         for (var i = 0; i < 10; i++)
         {
             // Pool objects start inactive at z 20, off the lane, until FixedUpdate places them.
-            var gameObject = Resources.Load("Obstacle") as GameObject;
-            var newObj = Instantiate(gameObject, new Vector3(transform.position.x,
+            var prefab = Resources.Load("Obstacle") as GameObject;
+            var newObj = Instantiate(prefab, new Vector3(transform.position.x,
                 transform.position.y + 0.75f, 20), transform.rotation) as GameObject;
             obstacleObjects[i] = newObj.GetComponent<ObstacleScript>();
             obstacleObjects[i].forwarddirection = forwardDirection;
@@ -61,8 +61,8 @@ public class PathsMoveX : MonoBehaviour
             obstacleObjects[i].changeSprite();
             obstacleObjects[i].gameObject.SetActive(false);
 
-            gameObject = Resources.Load("Gap") as GameObject;
-            newObj = Instantiate(gameObject, new Vector3(transform.position.x,
+            prefab = Resources.Load("Gap") as GameObject;
+            newObj = Instantiate(prefab, new Vector3(transform.position.x,
                 transform.position.y + 0.75f, 20), transform.rotation) as GameObject;
             gapObjects[i] = newObj.GetComponent<ObstacleScript>();
             gapObjects[i].forwarddirection = forwardDirection;
@@ -72,10 +72,10 @@ public class PathsMoveX : MonoBehaviour
 
         // One moving obstacle per lane, used only when reposition marks the lane as
         // onlyMovingObstacle.
-        var gameObject1 = Resources.Load("MovingObstacle") as GameObject;
-        var newObj1 = Instantiate(gameObject1, new Vector3(transform.position.x,
+        var movingPrefab = Resources.Load("MovingObstacle") as GameObject;
+        var movingObj = Instantiate(movingPrefab, new Vector3(transform.position.x,
             transform.position.y + 0.75f, 20), transform.rotation) as GameObject;
-        movingObstacle = newObj1.GetComponent<ObstacleScript>();
+        movingObstacle = movingObj.GetComponent<ObstacleScript>();
         movingObstacle.forwarddirection = forwardDirection;
         movingObstacle.type = (int) ObstacleType.TrophyMovingObstacle;
         movingObstacle.gameObject.SetActive(false);

@@ -34,10 +34,10 @@ public class PowerManager : MonoBehaviour
                 if (PathsManager.instance != null && PathsManager.instance.paths != null)
                 {
                     // Equal odds of Dash or Shield, placed 2.5 past the last lane at z -2, 0 or 2.
-                    var gameObject = Resources.Load(UnityEngine.Random.Range(0, 2) == 0 ? "Dash" : "Shield") as
+                    var prefab = Resources.Load(UnityEngine.Random.Range(0, 2) == 0 ? "Dash" : "Shield") as
                         GameObject;
                     var newObj =
-                        Instantiate(gameObject,
+                        Instantiate(prefab,
                             new Vector3(
                                 PathsManager.instance.paths[PathsManager.instance.paths.Length - 1].transform.position
                                     .x + 2.5f,

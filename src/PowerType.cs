@@ -25,15 +25,15 @@ public class PowerType : MonoBehaviour
         }
 
         if (PlayerMoveX.GameStatus != (int) Status.Running) return;
-        var xz = PlayerMoveX.instance.transform.position.x - transform.position.x;
-        if (xz < 0)
-            xz *= -1;
-        if (xz < 2)
+        var distance = PlayerMoveX.instance.transform.position.x - transform.position.x;
+        if (distance < 0)
+            distance *= -1;
+        if (distance < 2)
         {
-            xz = PlayerMoveX.instance.transform.position.z - transform.position.z;
-            if (xz < 0)
-                xz *= -1;
-            if (xz < 2)
+            distance = PlayerMoveX.instance.transform.position.z - transform.position.z;
+            if (distance < 0)
+                distance *= -1;
+            if (distance < 2)
             {
                 // Type 2 is a shield; shields stack through shieldOn.
                 if (powerType == 2)

@@ -31,15 +31,15 @@ public class StatsScreenScripts : MonoBehaviour {
 		// The label is left unchanged until the achievement list exists.
 		if(ScoresDemo.achievementsCompleted!= null)
 		{
-			int dash = 0;
+			int completed = 0;
 			for (int i = 0; i < ScoresDemo.achievementsCompleted.Length ; i++) {
 				if(ScoresDemo.achievementsCompleted[i])
 				{
-					dash++;
+					completed++;
 				}
 			}
 			// Shows completed over total, e.g. 3 of 10 true gives "3/10".
-			totalDashCollected.text = string.Empty+dash+"/"+ScoresDemo.achievementsCompleted.Length;
+			totalDashCollected.text = string.Empty+completed+"/"+ScoresDemo.achievementsCompleted.Length;
 		}
 		// The average is rounded down by integer division, and games-played checks guard against
 		// divide by zero; e.g. 250 / 3 shows 83.

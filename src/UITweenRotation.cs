@@ -12,7 +12,7 @@ public class UITweenRotation : MonoBehaviour
     public float minPos = -4;
 
     private bool isPlaying;
-    private float ttt;
+    private float phase;
     private float startTime;
     public float delay;
     public EffectType effectType;
@@ -34,11 +34,11 @@ public class UITweenRotation : MonoBehaviour
         if (isPlaying)
         {
             deltaScale = Mathf.Abs(maxPos - minPos);
-            ttt += Time.deltaTime * speed;
+            phase += Time.deltaTime * speed;
 
             // PingPong bounces amt between 0 and the span; with min -4 and max 4 and speed 5, it
             // covers the full 8 degrees in 1.6 seconds.
-            float amt = Mathf.PingPong(ttt, deltaScale);
+            float amt = Mathf.PingPong(phase, deltaScale);
 
             float pos = minPos + amt;
             transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, originalLocalEulerAngle + pos, transform.localEulerAngles.z);
@@ -48,7 +48,7 @@ public class UITweenRotation : MonoBehaviour
             // While stopped the scale is reset and the phase restarts, so the next run begins from
             // minPos.
             transform.localScale = Vector3.one;
-            ttt = 0;
+            phase = 0;
         }
 
     }
