@@ -36,7 +36,7 @@ public class AudioManager : MonoBehaviour
             // start in the right state.
             MuteUnmuteAudio();
             instance = this;
-            DontDestroyOnLoad(gameObject.transform.gameObject);
+            DontDestroyOnLoad(gameObject);
         }
         else
         {

@@ -168,11 +168,11 @@ public class CharacterSelectScreen : MonoBehaviour
 
         if(currentIndex == 0)
         {
-            leftButton.gameObject.SetActive(false);
+            leftButton.SetActive(false);
         }
         if(currentIndex == maxFrameOffset)
         {
-            rightButton.gameObject.SetActive(false);
+            rightButton.SetActive(false);
         }
     }
 
@@ -182,14 +182,14 @@ public class CharacterSelectScreen : MonoBehaviour
         {
             characters[currentIndex].DownScaleImage();
             currentIndex++;
-            leftButton.gameObject.SetActive(true);
+            leftButton.SetActive(true);
 
             MoveFrame(-125f);
 
             characters[currentIndex].UpScaleImage();
             if (currentIndex == maxFrameOffset)
             {
-                rightButton.gameObject.SetActive(false);
+                rightButton.SetActive(false);
             }
             ButtonClickSound();
             RefreshBuyButton();
@@ -201,14 +201,14 @@ public class CharacterSelectScreen : MonoBehaviour
         {
             characters[currentIndex].DownScaleImage();
             currentIndex--;
-            rightButton.gameObject.SetActive(true);
+            rightButton.SetActive(true);
 
             MoveFrame(125f);
 
             characters[currentIndex].UpScaleImage();
             if (currentIndex == 0)
             {
-                leftButton.gameObject.SetActive(false);
+                leftButton.SetActive(false);
             }
             ButtonClickSound();
             RefreshBuyButton();

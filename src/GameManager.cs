@@ -99,9 +99,9 @@ public class GameManager : MonoBehaviour
         int mode = 0;
         if (ScoresDemo.singleton)
 		{
-			ScoresDemo.singleton.ReportScoreButton_Clicked(mode+1, score,  ScreenHandler.instance.leaderboardScreen.GetComponent<LeaderboardScreen>());
+			ScoresDemo.singleton.ReportScoreButton_Clicked(mode+1, score,  ScreenHandler.instance.leaderboardScreen);
 		}
-        VelrinorBoard.instance.SubmitScore(ScreenHandler.instance.leaderboardScreen.GetComponent<LeaderboardScreen>(), score, mode);
+        VelrinorBoard.instance.SubmitScore(ScreenHandler.instance.leaderboardScreen, score, mode);
         if (AnalyticsDemo.instance != null)
         {
             AnalyticsDemo.instance.LeaderboardAnalytic("Leaderboard-Score", score);

@@ -87,7 +87,7 @@ public class GameoverScreen : MonoBehaviour
 
 		if (score >= Game.highScore) {
 			if (bestScoreAlert != null) {
-				bestScoreAlert.gameObject.SetActive (true);
+				bestScoreAlert.SetActive (true);
 			}
 			
 			if(scoreScaleAnim)
@@ -200,7 +200,7 @@ public class GameoverScreen : MonoBehaviour
 	public static void HandledidCompleteRewardedVideo (ChartboostSDK.CBLocation location, int reward)
 	{
 		if (ScreenHandler.instance != null)
-			ScreenHandler.instance.gameOverScreen.GetComponent<GameoverScreen> ().CallbackCashAdded ();
+			ScreenHandler.instance.gameOverScreen.CallbackCashAdded ();
 		ChartboostSDK.Chartboost.didCompleteRewardedVideo -= HandledidCompleteRewardedVideo;
 	}
 
@@ -210,7 +210,7 @@ public class GameoverScreen : MonoBehaviour
 		// Only a finished Unity Ads view grants the reward; skipped or failed views grant nothing.
 		case ShowResult.Finished:
 			if (ScreenHandler.instance != null)
-				ScreenHandler.instance.gameOverScreen.GetComponent<GameoverScreen> ().CallbackCashAdded ();
+				ScreenHandler.instance.gameOverScreen.CallbackCashAdded ();
 			break;
 		case ShowResult.Skipped:
 			Debug.Log ("The ad was skipped before reaching the end.");

@@ -112,10 +112,10 @@ public class MenuScreenScript : MonoBehaviour
         ScreenHandler.instance.EnableLeaderboardScreen();
         // Reads chaseLeaderboardShown to pick the board: true sends 0 here and 1 to
         // requestScoreButton_Clicked, false sends 1 here and 2 there.
-        VelrinorBoard.instance.SubmitScore(ScreenHandler.instance.leaderboardScreen.GetComponent<LeaderboardScreen>(), 0,ScreenHandler.instance.leaderboardScreen.GetComponent<LeaderboardScreen>().chaseLeaderboardShown ? 0 : 1);
+        VelrinorBoard.instance.SubmitScore(ScreenHandler.instance.leaderboardScreen, 0,ScreenHandler.instance.leaderboardScreen.chaseLeaderboardShown ? 0 : 1);
         // ScoresDemo.singleton is used without the null check the other buttons have, so this
         // needs it to exist already.
-        ScoresDemo.singleton.requestScoreButton_Clicked(ScreenHandler.instance.leaderboardScreen.GetComponent<LeaderboardScreen>().chaseLeaderboardShown ? 1 : 2, ScreenHandler.instance.leaderboardScreen.GetComponent<LeaderboardScreen>());
+        ScoresDemo.singleton.requestScoreButton_Clicked(ScreenHandler.instance.leaderboardScreen.chaseLeaderboardShown ? 1 : 2, ScreenHandler.instance.leaderboardScreen);
         OnBackButtonPressed();
     }
     

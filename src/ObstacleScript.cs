@@ -131,7 +131,7 @@ public class ObstacleScript : MonoBehaviour {
 						forwarddirection = false;
 					}
 					float actualZChange = 0;
-					PathsMoveX move = transform.parent.transform.GetComponent<PathsMoveX> ();
+					PathsMoveX move = transform.parent.GetComponent<PathsMoveX> ();
 					if(forwarddirection){
 						actualZChange = -movingObstacleSpeed;
 					}else{

@@ -21,7 +21,7 @@ public class PathsManager : MonoBehaviour {
 		float incrementValue = 0.0f;
 		for (int i = 1; i < paths.Length; i++) {
 			// Each later path gets a cumulative 0 to 0.99 unit shift, so gaps between pieces vary.
-			incrementValue = incrementValue + Random.Range (0, 100) * 1.0f / 100.0f;
+			incrementValue = incrementValue + Random.Range (0, 100) / 100.0f;
 			paths [i].index = i;
 			paths [i].transform.position = new Vector3 (paths [i].transform.position.x + incrementValue, paths [i].transform.position.y, paths [i].transform.position.z);
 		}
@@ -43,7 +43,7 @@ public class PathsManager : MonoBehaviour {
 				if (Camera.main.transform.position.x - paths [0].transform.position.x > xlimit2call) {
 					// New X is last path + 10 + random 0-0.99, plus 2.5 times the fractional
 					// excess of speed over actualSpeed; speed 12 against actual 10 adds 0.5.
-					paths [0].transform.position = new Vector3 (paths [paths.Length - 1].transform.position.x + 10.0f + 2.5f * ((PlayerMoveX.instance.speed - PlayerMoveX.instance.actualSpeed) / PlayerMoveX.instance.actualSpeed) + (Random.Range (0, 100) * 1.0f / 100.0f), paths [0].transform.position.y, paths [0].transform.position.z);
+					paths [0].transform.position = new Vector3 (paths [paths.Length - 1].transform.position.x + 10.0f + 2.5f * ((PlayerMoveX.instance.speed - PlayerMoveX.instance.actualSpeed) / PlayerMoveX.instance.actualSpeed) + (Random.Range (0, 100) / 100.0f), paths [0].transform.position.y, paths [0].transform.position.z);
 	
 					PathsMoveX movePath = paths [0];
 					for (int i = 1; i < paths.Length; i++) {

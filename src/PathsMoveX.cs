@@ -233,7 +233,7 @@ public class PathsMoveX : MonoBehaviour
             movingObstacle.transform.rotation = transform.rotation;
             movingObstacle.gameObject.transform.SetParent(transform);
             // The moving obstacle picks its own direction, independent of the lane's.
-            movingObstacle.forwarddirection = Random.Range(0, 2) == 0 ? true : false;
+            movingObstacle.forwarddirection = Random.Range(0, 2) == 0;
             movingObstacle.type = (int) ObstacleType.TrophyMovingObstacle;
             movingObstacle.changeSprite();
         }

@@ -80,7 +80,7 @@ public class PowerType : MonoBehaviour
                         if (PlayerMoveX.instance.transform.parent != null)
                         {
                             PlayerMoveX.instance.dashStopCounter =
-                                PlayerMoveX.instance.transform.parent.transform.position.x + 25;
+                                PlayerMoveX.instance.transform.parent.position.x + 25;
                         }
                         else
                         {

@@ -72,49 +72,49 @@ public class ScreenHandler : MonoBehaviour
         if (Input.GetKeyDown (KeyCode.Escape)) {
             // Popups shown over another screen are checked first, so back closes them before the
             // screen under them.
-            if (reviewGameScreen.gameObject.activeSelf) {
-                reviewGameScreen.gameObject.SetActive (false);
+            if (reviewGameScreen.activeSelf) {
+                reviewGameScreen.SetActive (false);
             } else if (shareGameScreen.gameObject.activeSelf) {
                 shareGameScreen.gameObject.SetActive (false);
-            } else if (gameplayScreen.gameObject.activeSelf && !gameOverScreen.gameObject.activeSelf) {
+            } else if (gameplayScreen.activeSelf && !gameOverScreen.gameObject.activeSelf) {
                 GameManager.instance.PauseGame ();
             } else if (pauseScreen.gameObject.activeSelf) {
-                pauseScreen.GetComponent<PauseScreen> ().BtnResumeGame ();
+                pauseScreen.BtnResumeGame ();
             } else if (characterScreen.gameObject.activeSelf) {
-                if (characterScreen.GetComponent<CharacterSelectScreen> ().popupScreen.gameObject.activeSelf) {
-                    characterScreen.GetComponent<CharacterSelectScreen> ().popupScreen.gameObject.SetActive (false);
+                if (characterScreen.popupScreen.gameObject.activeSelf) {
+                    characterScreen.popupScreen.gameObject.SetActive (false);
                 } else {
                     characterScreen.OnBackButtonPressed ();
                 }
             } else if (settingsScreen.gameObject.activeSelf) {
                 SettingsScreen.instance.OnBackButtonPressed ();
             } else if (achievementScreen.gameObject.activeSelf) {
-                achievementScreen.GetComponent<AchievementScreen> ().OnBackButtonPressed ();
-            } else if (achievementForWindowsAndEditor.gameObject.activeSelf) {
+                achievementScreen.OnBackButtonPressed ();
+            } else if (achievementForWindowsAndEditor.activeSelf) {
                 achievementForWindowsAndEditor.GetComponent<AchievementScreen> ().OnBackButtonPressed ();
             } else if (statsScreen.gameObject.activeSelf) {
                 // Only reverses the frame tween; this script never deactivates the stats screen.
-                statsScreen.GetComponent<StatsScreenScripts> ().frame.PlayReverse ();
+                statsScreen.frame.PlayReverse ();
             } else if (storeScreen.gameObject.activeSelf) {
-                if (storeScreen.GetComponent<StoreScreenScript> ().noVideoAdsPopUp.gameObject.activeSelf) {
-                    storeScreen.GetComponent<StoreScreenScript> ().noVideoAdsPopUp.gameObject.SetActive (false);
+                if (storeScreen.noVideoAdsPopUp.activeSelf) {
+                    storeScreen.noVideoAdsPopUp.SetActive (false);
                 } else {
                     StoreScreenScript.instance.OnBackButtonPressed ();
                 }
             } else if (leaderboardScreen.gameObject.activeSelf) {
-                if (leaderboardScreen.GetComponent<LeaderboardScreen> ().editScreen.gameObject.activeSelf) {
-                    leaderboardScreen.GetComponent<LeaderboardScreen> ().editScreen.gameObject.SetActive (false);
+                if (leaderboardScreen.editScreen.gameObject.activeSelf) {
+                    leaderboardScreen.editScreen.gameObject.SetActive (false);
 
                 } else {
-                    leaderboardScreen.GetComponent<LeaderboardScreen> ().OnBackButtonPressed ();
+                    leaderboardScreen.OnBackButtonPressed ();
                 }
             } else if (gameOverScreen.gameObject.activeSelf) {
-                if (gameOverScreen.GetComponent<GameoverScreen> ().freeGiftPopup.gameObject.activeSelf) {
-                    gameOverScreen.GetComponent<GameoverScreen> ().freeGiftPopup.PlayReverse ();
-                } else if (gameOverScreen.GetComponent<GameoverScreen> ().noVideoAdsPanel.gameObject.activeSelf) {
-                    gameOverScreen.GetComponent<GameoverScreen> ().noVideoAdsPanel.PlayReverse ();
+                if (gameOverScreen.freeGiftPopup.gameObject.activeSelf) {
+                    gameOverScreen.freeGiftPopup.PlayReverse ();
+                } else if (gameOverScreen.noVideoAdsPanel.gameObject.activeSelf) {
+                    gameOverScreen.noVideoAdsPanel.PlayReverse ();
                 } else {
-                    gameOverScreen.GetComponent<GameoverScreen> ().ButtonRestart ();
+                    gameOverScreen.ButtonRestart ();
                 }
             } else if (mainMenuScreen.gameObject.activeSelf) {
                 // On the main menu, back opens the quit dialog; a second press closes it again.

@@ -31,9 +31,9 @@ public class backgroundColorChange : MonoBehaviour {
 				Color color = new Color(1f,1f,1f,1f);
 				// Blend fraction is (steps - counter) / steps, so with 100 steps and counter 75
 				// the colour is 25% of the way to the target.
-				color.r = bgColors [lastColorChange].r + (bgColors [currentColorChange].r - bgColors [lastColorChange].r)*(float)(transtionSteps - counterColorChange)/(float)transtionSteps;
-				color.g = bgColors [lastColorChange].g + (bgColors [currentColorChange].g - bgColors [lastColorChange].g)*(float)(transtionSteps - counterColorChange)/(float)transtionSteps;
-				color.b = bgColors [lastColorChange].b + (bgColors [currentColorChange].b - bgColors [lastColorChange].b)*(float)(transtionSteps - counterColorChange)/(float)transtionSteps;
+				color.r = bgColors [lastColorChange].r + (bgColors [currentColorChange].r - bgColors [lastColorChange].r)*(transtionSteps - counterColorChange)/transtionSteps;
+				color.g = bgColors [lastColorChange].g + (bgColors [currentColorChange].g - bgColors [lastColorChange].g)*(transtionSteps - counterColorChange)/transtionSteps;
+				color.b = bgColors [lastColorChange].b + (bgColors [currentColorChange].b - bgColors [lastColorChange].b)*(transtionSteps - counterColorChange)/transtionSteps;
 				barMtl.color = color;
 				counterColorChange--;
 				// Once the counter runs out, the target becomes the start colour for the next

@@ -29,7 +29,7 @@ public class backgroundParalexEffect : MonoBehaviour {
 			if(mtrl){
 				// Offset advances one texture repeat every 30 world units, looking one fixed step
 				// ahead at the current run speed.
-				mtrl.SetTextureOffset ("_MainTex", new Vector2 (0,(PlayerMoveX.instance.transform.position.x + (movespeed * Time.fixedDeltaTime))*1.0f/(30.0f)));
+				mtrl.SetTextureOffset ("_MainTex", new Vector2 (0,(PlayerMoveX.instance.transform.position.x + (movespeed * Time.fixedDeltaTime))/30.0f));
 			}
 		}
 	}

@@ -26,7 +26,7 @@ public class cameraFollowFendavan : MonoBehaviour {
 		}
 		
 		if (timeLeft) {
-			timeLeft.text = (offset.z).ToString ();
+			timeLeft.text = offset.z.ToString ();
 		}
 	}
 }
