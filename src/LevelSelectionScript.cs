@@ -109,7 +109,7 @@ public class LevelSelectionScript : MonoBehaviour
 			currentMission++;
 			
 			leftBtn.gameObject.SetActive (true);
-			MoveHouse (-850f);
+			MoveBoards (-850f);
 			
 			if (currentMission == 2) {
 				
@@ -127,7 +127,7 @@ public class LevelSelectionScript : MonoBehaviour
 			
 			currentMission--;
 			rightBtn.gameObject.SetActive (true);
-			MoveHouse (850f);
+			MoveBoards (850f);
 			
 			if (currentMission == 0) {
 				
@@ -137,7 +137,7 @@ public class LevelSelectionScript : MonoBehaviour
 		}
 	}
 	
-	private void MoveHouse (float mOffSet)
+	private void MoveBoards (float mOffSet)
 	{
 		// The board holder moves in x to the stored target.
 		target.x += mOffSet;

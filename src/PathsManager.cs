@@ -36,11 +36,11 @@ public class PathsManager : MonoBehaviour {
 			if (paths != null) {
 				// Odd movementDirection values need a wider 24-unit margin before recycling
 				// instead of 14.
-				float xlimit2call = 14.0f;
+				float recycleDistance = 14.0f;
 				if (PlayerMoveX.movementDirection % 2 == 1) {
-					xlimit2call = 24.0f;
+					recycleDistance = 24.0f;
 				}
-				if (Camera.main.transform.position.x - paths [0].transform.position.x > xlimit2call) {
+				if (Camera.main.transform.position.x - paths [0].transform.position.x > recycleDistance) {
 					// New X is last path + 10 + random 0-0.99, plus 2.5 times the fractional
 					// excess of speed over actualSpeed; speed 12 against actual 10 adds 0.5.
 					paths [0].transform.position = new Vector3 (paths [paths.Length - 1].transform.position.x + 10.0f + 2.5f * ((PlayerMoveX.instance.speed - PlayerMoveX.instance.actualSpeed) / PlayerMoveX.instance.actualSpeed) + (Random.Range (0, 100) / 100.0f), paths [0].transform.position.y, paths [0].transform.position.z);
