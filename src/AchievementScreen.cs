@@ -46,8 +46,8 @@ public class AchievementScreen : MonoBehaviour
                 go.transform.localPosition = new Vector3(270, -40f, 0);
 
                 AchievementStub stub = go.GetComponent<AchievementStub>();
-                stub.headerText.text = GameVariables.achievements[index].name.ToString();
-                stub.descriptionText.text = GameVariables.achievements[index].description.ToString();
+                stub.headerText.text = GameVariables.achievements[index].name;
+                stub.descriptionText.text = GameVariables.achievements[index].description;
                 stub.SetMoneyText(GameVariables.achievements[index].moneyToClaim);
                 stub.AchievementUnlockedUI(toClaimColor);
                 // The object name holds the achievement index, which ClaimAchievements reads back
@@ -69,8 +69,8 @@ public class AchievementScreen : MonoBehaviour
             go.transform.localPosition = new Vector3(270, -40f, 0);
 
             AchievementStub stub = go.GetComponent<AchievementStub>();
-            stub.headerText.text = GameVariables.achievements[index].name.ToString();
-            stub.descriptionText.text = GameVariables.achievements[index].description.ToString();
+            stub.headerText.text = GameVariables.achievements[index].name;
+            stub.descriptionText.text = GameVariables.achievements[index].description;
             stub.SetMoneyText(GameVariables.achievements[index].moneyToClaim);
             if (ScoresDemo.achievementsCompleted[index])
             {
